@@ -120,16 +120,22 @@ namespace UnityEngine
 			Time.deltaTime = mDeltaTime;
 			Time.time += mDeltaTime;
 			Input.NextFrame();
-			List<MonoBehaviour> tmpScripts = Scripts();
-			foreach (MonoBehaviour tmpScript in tmpScripts)
+			// Scripts made by another's Start start in the same frame.
+			bool tmpStarting = true;
+			while (tmpStarting)
 			{
-				if (!tmpScript.started && Runs(tmpScript))
+				tmpStarting = false;
+				foreach (MonoBehaviour tmpScript in Scripts())
 				{
-					tmpScript.started = true;
-					tmpScript.Call("Start");
+					if (!tmpScript.started && Runs(tmpScript))
+					{
+						tmpScript.started = true;
+						tmpScript.Call("Start");
+						tmpStarting = true;
+					}
 				}
 			}
-			foreach (MonoBehaviour tmpScript in tmpScripts)
+			foreach (MonoBehaviour tmpScript in Scripts())
 			{
 				if (tmpScript.started && Runs(tmpScript))
 				{
