@@ -300,7 +300,7 @@ public class GlobalGameHelper : MonoBehaviour
                     }
                     else
                     {
-                        mLevelTotal += mData[1] - 1;
+                        mLevelTotal += Mathf.Max(mData[1] - 1, 0);
                     }
                 }
             }
@@ -312,11 +312,12 @@ public class GlobalGameHelper : MonoBehaviour
             GlobalHelper.LevelDataSaveHash();
         }
 
-        // Worlds with no cloud entry still add their local count to the total.
+        // Worlds with no cloud entry still add their local count to the total; a world with no
+        // level passed (the arcade world, a new one) adds nothing.
         for (int world = mWorldCloudMax + 1; world <= mRealWorldMax; world++)
         {
             int[] mData = GlobalHelper.LevelDataRead(world);
-            mLevelTotal += mData[1] -1;
+            mLevelTotal += Mathf.Max(mData[1] - 1, 0);
         }
         PlayerPrefs.SetInt("TotalLevel", mLevelTotal);
 
