@@ -15,7 +15,7 @@ namespace DG.Tweening
 
 		private static Tweener<Vector3> To(Component mTarget, Func<Vector3> mGetter, Action<Vector3> mSetter, Vector3 mEnd, float mDuration)
 		{
-			return new Tweener<Vector3>(mTarget, mGetter, mSetter, mEnd, mDuration, (tmpA, tmpB, tmpT) => tmpA + (tmpB - tmpA) * tmpT, (tmpA, tmpB) => tmpA + tmpB);
+			return new Tweener<Vector3>(mTarget, mGetter, mSetter, mEnd, mDuration, Vector3.Lerp, (tmpA, tmpB) => tmpA + tmpB);
 		}
 
 		public static Tweener<float> DOLocalMoveX(this Transform mTransform, float mEndX, float mDuration)
@@ -37,7 +37,7 @@ namespace DG.Tweening
 		public static Tweener<Vector3> DOLocalJump(this Transform mTransform, Vector3 mEnd, float mPower, int mNumJumps, float mDuration)
 		{
 			return new Tweener<Vector3>(mTransform, () => mTransform.localPosition, tmpPos => mTransform.localPosition = tmpPos, mEnd, mDuration,
-				(tmpA, tmpB, tmpT) => tmpA + (tmpB - tmpA) * tmpT + new Vector3(0, mPower * Mathf.Abs(Mathf.Sin(Mathf.PI * tmpT * mNumJumps)), 0),
+				(tmpA, tmpB, tmpT) => Vector3.Lerp(tmpA, tmpB, tmpT) + new Vector3(0, mPower * Mathf.Abs(Mathf.Sin(Mathf.PI * tmpT * mNumJumps)), 0),
 				(tmpA, tmpB) => tmpA + tmpB);
 		}
 
@@ -70,7 +70,7 @@ namespace DG.Tweening
 		public static Tweener<Color> DOColor(this Graphic mGraphic, Color mEnd, float mDuration)
 		{
 			return new Tweener<Color>(mGraphic, () => mGraphic.color, tmpColor => mGraphic.color = tmpColor, mEnd, mDuration,
-				(tmpA, tmpB, tmpT) => new Color(tmpA.r + (tmpB.r - tmpA.r) * tmpT, tmpA.g + (tmpB.g - tmpA.g) * tmpT, tmpA.b + (tmpB.b - tmpA.b) * tmpT, tmpA.a + (tmpB.a - tmpA.a) * tmpT), null);
+				Color.Lerp, null);
 		}
 
 		public static Tweener<float> DOFade(this Graphic mGraphic, float mEnd, float mDuration)

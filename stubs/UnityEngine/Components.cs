@@ -73,7 +73,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool isPlaying;
 		public bool isPaused;
-		public AudioClip lastOneShot;
 
 		public void Play()
 		{
@@ -99,7 +98,9 @@ namespace UnityEngine
 			isPaused = false;
 		}
 
-		public void PlayOneShot(AudioClip mClip, float mVolume = 1f) { lastOneShot = mClip; }
+		public void PlayOneShot(AudioClip mClip, float mVolume = 1f)
+		{
+		}
 	}
 
 	public class Rigidbody : Component
@@ -121,7 +122,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 	}
 
 	/// <summary>
@@ -203,7 +203,6 @@ namespace UnityEngine
 			}
 			Collision tmpHit = new Collision();
 			tmpHit.gameObject = mOther.gameObject;
-			tmpHit.collider = mOther;
 			foreach (MonoBehaviour tmpScript in mSelf.gameObject.components.OfType<MonoBehaviour>().ToArray())
 			{
 				tmpScript.Call("OnCollisionEnter", tmpHit);
@@ -275,12 +274,6 @@ namespace UnityEngine
 			return Values.TryGetValue(mKey, out tmpValue) ? int.Parse(tmpValue) : mDefault;
 		}
 
-		public static float GetFloat(string mKey, float mDefault = 0f)
-		{
-			string tmpValue;
-			return Values.TryGetValue(mKey, out tmpValue) ? float.Parse(tmpValue, System.Globalization.CultureInfo.InvariantCulture) : mDefault;
-		}
-
 		public static string GetString(string mKey, string mDefault = "")
 		{
 			string tmpValue;
@@ -288,10 +281,8 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string mKey, int mValue) { Values[mKey] = mValue.ToString(); }
-		public static void SetFloat(string mKey, float mValue) { Values[mKey] = mValue.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString(string mKey, string mValue) { Values[mKey] = mValue; }
 		public static bool HasKey(string mKey) { return Values.ContainsKey(mKey); }
-		public static void DeleteKey(string mKey) { Values.Remove(mKey); }
 		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
@@ -348,7 +339,6 @@ namespace UnityEngine
 	public class LocalUser
 	{
 		public bool authenticated;
-		public string userName = "Player";
 
 		public void Authenticate(Action<bool> mCallback)
 		{

@@ -17,7 +17,7 @@ namespace UnityEngine
 		static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
 		static bool building;
-		public static int frameCount;
+		static int frameCount;
 		public static int sceneLoads;
 
 		/// <summary>
@@ -493,7 +493,6 @@ namespace UnityEngine
 
 		public static bool GetMouseButton(int mButton) { return mButton == 0 && heldNow; }
 		public static bool GetMouseButtonDown(int mButton) { return mButton == 0 && heldNow && !heldLastFrame; }
-		public static bool GetMouseButtonUp(int mButton) { return mButton == 0 && !heldNow && heldLastFrame; }
 	}
 
 	public static class Debug

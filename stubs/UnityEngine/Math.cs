@@ -15,9 +15,7 @@ namespace UnityEngine
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
@@ -110,7 +108,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Deg(tmpX), Deg(tmpY), Deg(tmpZ));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Deg(double mRad)
@@ -149,7 +146,6 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
 		public static Color Lerp(Color c1, Color c2, float t)
 		{
@@ -169,22 +165,16 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp(float f, float mMin, float mMax) { return f < mMin ? mMin : (f > mMax ? mMax : f); }
 		public static int Clamp(int i, int mMin, int mMax) { return i < mMin ? mMin : (i > mMax ? mMax : i); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0f, 1f); }
 	}
 
 	public static class Random
@@ -198,6 +188,5 @@ namespace UnityEngine
 		/// </summary>
 		public static int Range(int mMin, int mMax) { return mMax <= mMin ? mMin : generator.Next(mMin, mMax); }
 		public static float Range(float mMin, float mMax) { return mMin + (float)generator.NextDouble() * (mMax - mMin); }
-		public static float value { get { return (float)generator.NextDouble(); } }
 	}
 }

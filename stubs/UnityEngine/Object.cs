@@ -151,8 +151,6 @@ namespace UnityEngine
 			Engine.AwakeTree(this);
 			return tmpComponent;
 		}
-
-		public static GameObject Find(string mName) { return Engine.Find(mName); }
 	}
 
 	public class Component : Object
@@ -298,8 +296,6 @@ namespace UnityEngine
 				localPosition = new Vector3(tmpLocal.x / tmpScale.x, tmpLocal.y / tmpScale.y, tmpLocal.z / tmpScale.z);
 			}
 		}
-
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public void Rotate(Vector3 mEulers) { localRotation = localRotation * Quaternion.Euler(mEulers); }
 
