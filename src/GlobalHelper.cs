@@ -177,7 +177,7 @@ public class GlobalHelper : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Above 0 once the remove-ads product "0" is bought; then no ad is asked for.
+	/// Above 0 once the remove-ads product "0" is bought; callers then ask for no banner or page ad.
 	/// </summary>
 	public static int AdIsDisable()
 	{
@@ -186,11 +186,8 @@ public class GlobalHelper : MonoBehaviour
 
 	public static void AdShowBanner()
 	{
-		if(AdIsDisable() == 0)
-		{
-			AdService.ShowBanner();
-			adBannerShown = true;
-		}
+		AdService.ShowBanner();
+		adBannerShown = true;
 	}
 
 	public static void AdHideBanner()
@@ -212,15 +209,12 @@ public class GlobalHelper : MonoBehaviour
 
 	public static void AdShowPage()
 	{
-		if(AdIsDisable() == 0)
-		{
-			AdService.ShowInterstitial();
-		}
+		AdService.ShowInterstitial();
 	}
 
 	public static bool AdVideoReady()
 	{
-		return AdIsDisable() == 0 && AdService.videoReady;
+		return AdService.videoReady;
 	}
 
 	/// <summary>

@@ -311,7 +311,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void AdsShowAfterEnoughPlaysAndNeverOnceBought()
+	public void AdsShowAfterEnoughPlaysAndOnlyVideosOnceBought()
 	{
 		Main("PlayTimes", 15);
 		for (int i = 0; i < 5; i++)
@@ -337,5 +337,10 @@ public class JobTests : Play
 		GameHost.Wait(2);
 		Assert.True(Page(4).activeSelf);
 		Assert.DoesNotContain(output, l => l.StartsWith("[ad] show"));
+		Assert.True(GameHost.Click("HomeBtn"));
+		Assert.True(GameHost.Click("SticksBtn"));
+		Assert.True(GameHost.Click("StickBtn(Clone)", 5));
+		Assert.True(GameHost.Click("VideoBtn"));
+		Assert.Contains("[ad] show video, completed", output);
 	}
 }

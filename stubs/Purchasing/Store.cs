@@ -107,34 +107,32 @@ namespace UnityEngine.Purchasing
 	public static class StoreStandIn
 	{
 		internal static bool approveNext;
-		static Action answer;
-		static float answerAt;
+		static List<KeyValuePair<float, Action>> answers = new List<KeyValuePair<float, Action>>();
 
 		static StoreStandIn()
 		{
 			Engine.OnReset += () =>
 			{
 				approveNext = false;
-				answer = null;
+				answers.Clear();
 			};
 			Engine.OnFrame += () =>
 			{
-				if (answer != null && Time.time >= answerAt)
+				while (answers.Count > 0 && Time.time >= answers[0].Key)
 				{
-					Action tmpAnswer = answer;
-					answer = null;
+					Action tmpAnswer = answers[0].Value;
+					answers.RemoveAt(0);
 					tmpAnswer();
 				}
 			};
 		}
 
 		/// <summary>
-		/// The store answers a second after it was asked, as a real one takes a moment.
+		/// The store answers each request a second after it was asked, as a real one takes a moment.
 		/// </summary>
 		internal static void Later(Action mAnswer)
 		{
-			answer = mAnswer;
-			answerAt = Time.time + 1f;
+			answers.Add(new KeyValuePair<float, Action>(Time.time + 1f, mAnswer));
 		}
 
 		/// <summary>
