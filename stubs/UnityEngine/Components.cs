@@ -110,13 +110,11 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		public Vector3 center;
 	}
 
 	public class Collision
@@ -133,18 +131,10 @@ namespace UnityEngine
 		static HashSet<Tuple<Collider, Collider>> ignored = new HashSet<Tuple<Collider, Collider>>();
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
-		public static void IgnoreCollision(Collider c1, Collider c2, bool mIgnore = true)
+		public static void IgnoreCollision(Collider c1, Collider c2)
 		{
-			if (mIgnore)
-			{
-				ignored.Add(Tuple.Create(c1, c2));
-				ignored.Add(Tuple.Create(c2, c1));
-			}
-			else
-			{
-				ignored.Remove(Tuple.Create(c1, c2));
-				ignored.Remove(Tuple.Create(c2, c1));
-			}
+			ignored.Add(Tuple.Create(c1, c2));
+			ignored.Add(Tuple.Create(c2, c1));
 		}
 
 		internal static void Reset()
@@ -155,7 +145,7 @@ namespace UnityEngine
 
 		internal static void Simulate()
 		{
-			List<SphereCollider> tmpColliders = Engine.Objects<SphereCollider>().Where(c => c.enabled).ToList();
+			List<SphereCollider> tmpColliders = Engine.Objects<SphereCollider>();
 			HashSet<Tuple<Collider, Collider>> tmpTouching = new HashSet<Tuple<Collider, Collider>>();
 			List<Tuple<Collider, Collider>> tmpEnter = new List<Tuple<Collider, Collider>>();
 			for (int i = 0; i < tmpColliders.Count; i++)
@@ -169,7 +159,7 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					if ((WorldCenter(a) - WorldCenter(b)).magnitude < WorldRadius(a) + WorldRadius(b))
+					if ((a.transform.position - b.transform.position).magnitude < WorldRadius(a) + WorldRadius(b))
 					{
 						tmpTouching.Add(tmpPair);
 						if (!touching.Contains(tmpPair))
@@ -186,8 +176,6 @@ namespace UnityEngine
 				Send(tmpPair.Item2, tmpPair.Item1);
 			}
 		}
-
-		static Vector3 WorldCenter(SphereCollider mCollider) { return mCollider.transform.position + mCollider.center; }
 
 		static float WorldRadius(SphereCollider mCollider)
 		{
@@ -212,7 +200,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, tvOS
+		OSXPlayer, IPhonePlayer, Android, LinuxPlayer
 	}
 
 	public static class Application

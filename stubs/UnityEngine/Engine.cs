@@ -403,7 +403,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Scripts copy their public and SerializeField fields, as Unity serialises them; the
+		/// Scripts copy their public fields, as Unity serialises them; the
 		/// engine's own components copy all their state.
 		/// </summary>
 		static void CopyFields(Object mFrom, Object mTo, Dictionary<Object, Object> mMap)
@@ -414,7 +414,7 @@ namespace UnityEngine
 				foreach (FieldInfo tmpField in tmpType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if ((tmpField.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(tmpField.FieldType)
-						|| (!tmpEngineType && !tmpField.IsPublic && tmpField.GetCustomAttribute<SerializeField>() == null))
+						|| (!tmpEngineType && !tmpField.IsPublic))
 					{
 						continue;
 					}
@@ -502,11 +502,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute
 	{
 	}
 }

@@ -42,9 +42,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object mOther) { return mOther is Object ? this == (Object)mOther : mOther == null && !this; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
-
-		public static Object Instantiate(Object mOriginal) { return Engine.Clone(mOriginal); }
 		public static T Instantiate<T>(T mOriginal) where T : Object { return (T)Engine.Clone(mOriginal); }
 
 		public static T Instantiate<T>(T mOriginal, Vector3 mPosition, Quaternion mRotation) where T : Object
@@ -176,11 +173,7 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		public float seconds;
 
@@ -190,7 +183,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Coroutine : YieldInstruction
+	public class Coroutine
 	{
 		internal IEnumerator routine;
 		internal float waitUntil;
@@ -250,11 +243,7 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent
-		{
-			get { return parentTransform; }
-			set { SetParent(value, true); }
-		}
+		public Transform parent { get { return parentTransform; } }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
@@ -298,8 +287,6 @@ namespace UnityEngine
 		}
 
 		public void Rotate(Vector3 mEulers) { localRotation = localRotation * Quaternion.Euler(mEulers); }
-
-		public void SetParent(Transform mParent) { SetParent(mParent, true); }
 
 		public void SetParent(Transform mParent, bool mWorldPositionStays)
 		{
