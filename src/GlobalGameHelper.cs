@@ -140,12 +140,11 @@ public class GlobalGameHelper : MonoBehaviour
 		if(mMoveCamera){
 			Camera.main.transform.position = mCameraPos;
 			Vector3 mAngle = Camera.main.transform.localRotation.eulerAngles;
-			// Rotate applies a delta, so subtracting the current angles turns the camera to
-			// exactly (30, 180, 0).
-			mAngle.x = 30 - mAngle.x;
-			mAngle.y = 180 - mAngle.y;
-			mAngle.z = -0 - mAngle.z;
-			Camera.main.transform.Rotate( mAngle );
+			// Sets the angles outright, so the camera ends at exactly (30, 180, 0) whatever its start.
+			mAngle.x = 30;
+			mAngle.y = 180;
+			mAngle.z = 0;
+			Camera.main.transform.localEulerAngles = mAngle;
 		};
 		// Width values come from x = 0, so _width and _width2 are always 0 here.
 		_height = mCameraPos.y * 2;

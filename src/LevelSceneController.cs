@@ -241,8 +241,8 @@ public class LevelSceneController : MonoBehaviour
         for (int i = 0; i < mItemTotal; i++)
         {
             int mArrayId = i + mEachAreaStartIndex;
-            // Uses > so index maxWorld is still drawn when a page holds enough items.
-            if (mArrayId > GlobalGameHelper.maxWorld){
+            // World ids run from 0 to maxWorld - 1.
+            if (mArrayId >= GlobalGameHelper.maxWorld){
                 break;
             };
 

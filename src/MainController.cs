@@ -393,7 +393,7 @@ public class MainController : MonoBehaviour
 			GamePrepareShow (5);
 
 			if (gameUnlockLevelBtn) {
-				gameUnlockLevelBtn.transform.DOKill(true);
+				gameUnlockLevelBtn.GetComponent<Image>().DOKill(true);
 
 				Image heplBtn1 = gameUnlockLevelBtn.GetComponent<Image>();
 

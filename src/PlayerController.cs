@@ -402,8 +402,6 @@ public class PlayerController : MonoBehaviour
 				Destroy(stickMangerList[i].gameObject);
 				stickMangerList.RemoveAt(i);
 				i--;
-				if(i < 0)
-					i = 0;
 			} else {
 				var tmpStickRigidBody = stickMangerList[i].gameObject.GetComponent<Rigidbody>();
 				//--reset
@@ -633,6 +631,7 @@ public class PlayerController : MonoBehaviour
 				var tmpLevel = level + 1;
 				if (levelMax < tmpLevel) {
 					levelMax = tmpLevel;
+					levelMaxPlayTimes = 0;
 
 					//--gamecenter score
 					var tmpTotalLevel = PlayerPrefs.GetInt("TotalLevel");
@@ -645,9 +644,9 @@ public class PlayerController : MonoBehaviour
 				if (tmpLevel > GlobalGameHelper.maxLevel) {
 					tmpLevel = 1;
 				}
-				// The play count resets to 0 when the next level becomes the new max, because it
-				// has not been played yet.
-				GlobalHelper.LevelDataSet (world, tmpLevel, levelMax, tmpLevel == levelMax ? 0 : levelMaxPlayTimes);	//--save after win the level
+				// The play count was reset to 0 above when the next level became the new max, because
+				// it has not been played yet.
+				GlobalHelper.LevelDataSet (world, tmpLevel, levelMax, levelMaxPlayTimes);	//--save after win the level
 				GlobalGameHelper.GameDataBackUp(2);		//--save level data
 
 				//--gamecenter score

@@ -17,6 +17,11 @@ public class JobTests : Play
 	{
 		Start();
 		Assert.Equal(new Vector3(0, 12, 12), Camera.main.transform.position);
+		Camera.main.transform.localEulerAngles = new Vector3(10, 20, 0);
+		GlobalGameHelper.SetCamera();
+		Vector3 tmpAngles = Camera.main.transform.localEulerAngles;
+		Assert.Equal(30, tmpAngles.x, 2);
+		Assert.Equal(180, tmpAngles.y, 2);
 		GameHost.Click("StudioBtn");
 		GameHost.Click("MusicBtn");
 		GameHost.Click("RateBtn");
@@ -177,6 +182,7 @@ public class JobTests : Play
 		Assert.True(GameHost.Click("LevelsBtn"));
 		LevelSceneController tmpPicker = LevelSceneController.instance;
 		Assert.False(GameHost.FindButtons("02").Single().enabled);
+		Assert.Empty(GameHost.FindButtons("05"));
 		Assert.Equal("1", GameHost.FindButtons("01").Single().transform.Find("Unlock").GetComponent<Text>().text);
 		Assert.True(GameHost.Click("01"));
 		Assert.True(tmpPicker.msgMainPanel.activeSelf);
