@@ -13,7 +13,7 @@ public class AppleStickerController : MonoBehaviour
 	{
 		// The callback has to be assigned before MakeMe so that it is in place when pages are
 		// drawn.
-		this.stickPanelMaker.DrawPanelsOneAt = new Action<int, GameObject[]>(this.GameDrawPanel);
+		this.stickPanelMaker.DrawPanelsOneAt = this.GameDrawPanel;
 		this.stickPanelMaker.itemTotal = 93;
 		this.stickPanelMaker.MakeMe();
 	}
@@ -38,10 +38,10 @@ public class AppleStickerController : MonoBehaviour
 			GameObject stickResource = Resources.Load<GameObject>("Stick/Hamsto" + string.Format("{0:D2}", startIndex + i));
 			for (int j = 0; j < 3; j++)
 			{
-				GameObject stickItem = UnityEngine.Object.Instantiate<GameObject>(this.stickPrefab);
+				GameObject stickItem = Instantiate(this.stickPrefab);
 				stickItem.transform.SetParent(panel.transform, false);
 				stickItem.transform.localPosition = new Vector3(columnX[j], rowY);
-				GameObject stickObject = UnityEngine.Object.Instantiate<GameObject>(stickResource);
+				GameObject stickObject = Instantiate(stickResource);
 				stickObject.transform.SetParent(stickItem.transform, false);
 				Animator animator = stickObject.GetComponent<Animator>();
 				// Column j picks the controller, so stickActions needs at least three entries.

@@ -32,8 +32,7 @@ public class BlockManager : MonoBehaviour
 		{
 			return;
 		}
-		int selfType = selfBlock.itemType;
-		if (selfType != 4)
+		if (selfBlock.itemType != 4)
 		{
 			return;
 		}

@@ -145,12 +145,12 @@ public class BtnManager : MonoBehaviour
 		// sound plays.
 		if (this.btnJumpPage == -99)
 		{
-			UnityEngine.Object.DestroyObject(base.gameObject);
+			DestroyObject(base.gameObject);
 			return;
 		}
 		if (this.btnJumpPage == -100)
 		{
-			UnityEngine.Object.DestroyObject(base.transform.parent.gameObject);
+			DestroyObject(base.transform.parent.gameObject);
 			return;
 		}
 		if (sceneName == "MainScene")
@@ -408,7 +408,7 @@ public class BtnManager : MonoBehaviour
 					{
 						startBtnImage.sprite = StickSceneController.instance.stickStartSprite;
 						PlayerPrefs.SetInt("StickId", stickId);
-						UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
+						SceneManager.LoadScene("MainScene");
 					}
 					else
 					{
@@ -421,10 +421,9 @@ public class BtnManager : MonoBehaviour
 							StickSceneController.instance.AddCoin(-stickPrice);
 							this.btnSubId = 1;
 							unlocked = true;
-							StickSceneController stickSceneController = StickSceneController.instance;
 							// Unlocked ids are kept as a comma-terminated list, for example
 							// "3,7,".
-							stickSceneController.stickUnlocked = stickSceneController.stickUnlocked + stickId + ",";
+							StickSceneController.instance.stickUnlocked += stickId + ",";
 							PlayerPrefs.SetString("StickUnlocked", StickSceneController.instance.stickUnlocked);
 							startBtnImage.sprite = StickSceneController.instance.stickUnlockedSprite;
 							GlobalGameHelper.GameDataBackUp(0);
@@ -541,7 +540,7 @@ public class BtnManager : MonoBehaviour
 				PlayerPrefs.Save();
 				if (this.btnId == 51)
 				{
-					UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
+					SceneManager.LoadScene("MainScene");
 				}
 				else
 				{
@@ -560,7 +559,7 @@ public class BtnManager : MonoBehaviour
 				{
 					LevelSceneController.level = this.btnSubId;
 					GlobalHelper.LevelDataSet(LevelSceneController.world, LevelSceneController.level, LevelSceneController.levelMax, LevelSceneController.levelMaxPlayTimes, true);
-					UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
+					SceneManager.LoadScene("MainScene");
 				}
 			}
 		}

@@ -65,7 +65,7 @@ public class GlobalGameHelper : MonoBehaviour
     /// <summary>
     /// Effectively unlimited; level panels clamp their item totals to this.
     /// </summary>
-    public static int maxLevel = (int)(987654321);
+    public static int maxLevel = 987654321;
     /// <summary>
     /// Cap on the number of world buttons drawn in the picker.
     /// </summary>
@@ -139,12 +139,7 @@ public class GlobalGameHelper : MonoBehaviour
 		mCameraPos.z = 12;
 		if(mMoveCamera){
 			Camera.main.transform.position = mCameraPos;
-			Vector3 mAngle = Camera.main.transform.localRotation.eulerAngles;
-			// Sets the angles outright, so the camera ends at exactly (30, 180, 0) whatever its start.
-			mAngle.x = 30;
-			mAngle.y = 180;
-			mAngle.z = 0;
-			Camera.main.transform.localEulerAngles = mAngle;
+			Camera.main.transform.localEulerAngles = new Vector3(30, 180, 0);
 		};
 		// Width values come from x = 0, so _width and _width2 are always 0 here.
 		_height = mCameraPos.y * 2;

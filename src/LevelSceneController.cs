@@ -235,7 +235,6 @@ public class LevelSceneController : MonoBehaviour
     public void WorldDrawPanelAt(int mPageId, GameObject[] mPanels){
         LuckyPanelMaker mPanelMaker = panelMaker[0];
         GameObject mPanel = mPanels[0];
-        float mHeight = mPanelMaker.areaPanelHeight;
         int mItemTotal = mPanelMaker.areaItemTotal;
         int mEachAreaStartIndex = (mPageId) * mItemTotal;
         for (int i = 0; i < mItemTotal; i++)
@@ -422,7 +421,7 @@ public class LevelSceneController : MonoBehaviour
                 {
                     // A point near the middle raises the minimum offset for the next point,
                     // keeping turns wide.
-                    mRange = (int)(mWeight/2 - mRandX);
+                    mRange = mWeight/2 - mRandX;
                 }
             }
             mPosList[i + 1] = new Vector2(mPosX + mRandX * mLineDirection, mRandY);
@@ -449,7 +448,7 @@ public class LevelSceneController : MonoBehaviour
             mRectTransform.pivot = new Vector2(0, 0.5f);
             mRectTransform.localPosition = mPosList[i];
             mLineAngle[i] = Mathf.Atan2(mVector.y, mVector.x);
-            mRectTransform.localRotation = Quaternion.Euler(0, 0, mLineAngle[i] * 57.29578f);
+            mRectTransform.localRotation = Quaternion.Euler(0, 0, mLineAngle[i] * Mathf.Rad2Deg);
 
             mLineAngleSin[i] = Mathf.Sin(mLineAngle[i]);
             mLineAngleCos[i] = Mathf.Cos(mLineAngle[i]);
@@ -481,7 +480,7 @@ public class LevelSceneController : MonoBehaviour
             mLevelBtn.transform.SetParent(mPanel.transform, false);
             RectTransform mRoctTransform = mLevelBtn.GetComponent<RectTransform>();
             mRoctTransform.anchoredPosition = mItemPos;
-            mRoctTransform.localRotation = Quaternion.Euler(0, 0, mLineAngle[mPosCursor] * 57.29578f - 90);
+            mRoctTransform.localRotation = Quaternion.Euler(0, 0, mLineAngle[mPosCursor] * Mathf.Rad2Deg - 90);
             BtnManager mBtnM = mLevelBtn.GetComponent<BtnManager>();
 
             if (mArrayId <= levelMax)

@@ -207,7 +207,7 @@ public class MainController : MonoBehaviour
 		AddCoin( addCoins );
 
 		if (addCoins != 0) {
-			GameObject tmpObject = (GameObject)Instantiate(coinAddTextPrefab);
+			GameObject tmpObject = Instantiate(coinAddTextPrefab);
 
 			Text tmpObjectText = tmpObject.GetComponent<Text>();
 			tmpObjectText.text = string.Format("+{0}", addCoins);
@@ -433,7 +433,7 @@ public class MainController : MonoBehaviour
 
 			for (int i = 0; i < availableLength; i++)
 			{
-				GameObject tmpObj = (GameObject)Instantiate(langBtnPrefab, new Vector3(i % 2 == 0 ? -190 : 190, tmpY - (hY * addY),0), Quaternion.identity);
+				GameObject tmpObj = Instantiate(langBtnPrefab, new Vector3(i % 2 == 0 ? -190 : 190, tmpY - (hY * addY),0), Quaternion.identity);
 				tmpObj.transform.SetParent(gamePages[6].transform, false);
 
 				Text tmpObjText = tmpObj.GetComponentInChildren<Text>();

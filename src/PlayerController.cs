@@ -125,11 +125,11 @@ public class PlayerController : MonoBehaviour
 
 	GameObject GameDrawOneStick()
 	{
-		GameObject tmpObject = Instantiate(stickPrefab) as GameObject;
+		GameObject tmpObject = Instantiate(stickPrefab);
 		stickMangerList.Add(tmpObject.GetComponent<BlockManager>());
 
 		var stickNowId = GameGetStickId();
-		GameObject tmpStickObject = Instantiate(Resources.Load<GameObject>("Stick/Hamsto" + string.Format("{0:D2}", stickNowId))) as GameObject;
+		GameObject tmpStickObject = Instantiate(Resources.Load<GameObject>("Stick/Hamsto" + string.Format("{0:D2}", stickNowId)));
 		tmpStickObject.transform.SetParent(tmpObject.transform.GetChild(0), false);
 
 		return tmpObject;
@@ -202,7 +202,6 @@ public class PlayerController : MonoBehaviour
 
 	public void GameDrawDead(GameObject mObject)
 	{
-		var playerRigidbody = mObject.GetComponent<Rigidbody>();
 	}
 		
 	float groundMoveDirection = 1f;
@@ -275,7 +274,7 @@ public class PlayerController : MonoBehaviour
 		floatEdgePos [3] = 1.35f;
 		
 		//--planet
-		planetObject = Instantiate(planetPrefab) as GameObject;
+		planetObject = Instantiate(planetPrefab);
 		planetObject.transform.SetParent(groundParent.transform, false);
 
 		planetObject.transform.localScale = new Vector3(3, 0.05f, planetEdgeSize);
@@ -287,7 +286,7 @@ public class PlayerController : MonoBehaviour
 		//--stone
 		levelStonePos.Clear();
 		for (var i = 0; i < levelStoneTotal; i++) {
-			GameObject tmpObject = Instantiate(stonePrefab) as GameObject;
+			GameObject tmpObject = Instantiate(stonePrefab);
 			tmpObject.transform.SetParent(groundParent.transform, false);
 
 			tmpObject.transform.localPosition = GameDrawStoneGetPos();
@@ -328,7 +327,7 @@ public class PlayerController : MonoBehaviour
 					// The points needed per extra continue spread 60% of the target, minus 5, over
 					// the extra continues. With a target of 20 and a max of 3, that gives (12 - 5)
 					// / 2 = 3.5. The rate never drops below 1.
-					var tmpGameContinueRateAdd = (float)(levelTarget * 0.6f - 5);
+					var tmpGameContinueRateAdd = levelTarget * 0.6f - 5;
 					if(tmpGameContinueRateAdd < 0) {
 						gameContinueTotalRate = 1;
 					} else {
@@ -475,7 +474,7 @@ public class PlayerController : MonoBehaviour
 			instance = this;
 		}
 
-		if (!MainController.instance || SceneManager.GetActiveScene().name.ToString() != "MainScene") {		//--not in MainScene
+		if (!MainController.instance || SceneManager.GetActiveScene().name != "MainScene") {		//--not in MainScene
 			return;
 		}
 
@@ -498,7 +497,7 @@ public class PlayerController : MonoBehaviour
 			// The speed is the full span divided by the chosen time, so one crossing takes
 			// groundMoveNextTime seconds. On reaching either edge, the position is clamped, the
 			// direction flips and a new time is drawn.
-			tmpPos.z += groundMoveDirection * Time.deltaTime * (planetEdgePos[1] * 2 / (float)groundMoveNextTime);
+			tmpPos.z += groundMoveDirection * Time.deltaTime * (planetEdgePos[1] * 2 / groundMoveNextTime);
 			if(groundMoveDirection > 0 && tmpPos.z >= planetEdgePos [1]) {
 				tmpPos.z = planetEdgePos[1];
 				groundMoveDirection *= -1;
@@ -528,7 +527,7 @@ public class PlayerController : MonoBehaviour
 						floatMoveDirection = Random.Range(0f, 1f) > 0.5f ? 1 : -1;
 					}
 				} else if(floatObjectBlockManger.itemType == 3) {
-						tmpFloatPos.x += floatMoveDirection * Time.deltaTime * (floatEdgePos [3] * 2 / (float)floatMoveNextTime);
+						tmpFloatPos.x += floatMoveDirection * Time.deltaTime * (floatEdgePos [3] * 2 / floatMoveNextTime);
 						if(floatMoveDirection > 0 && tmpFloatPos.x >= floatEdgePos [3]) {
 							tmpFloatPos.x = floatEdgePos[3];
 							floatMoveDirection *= -1;
