@@ -60,10 +60,10 @@ public class BtnManager : MonoBehaviour
 				Product product = GlobalStoreHelper.mController.products.WithID(key.ToString());
 				if (product != null)
 				{
-					Transform transform = base.transform.Find("Price");
-					if (transform != null)
+					Transform priceTransform = base.transform.Find("Price");
+					if (priceTransform != null)
 					{
-						transform.GetComponent<Text>().text = product.metadata.localizedPriceString;
+						priceTransform.GetComponent<Text>().text = product.metadata.localizedPriceString;
 					}
 				}
 			}
@@ -497,8 +497,8 @@ public class BtnManager : MonoBehaviour
 			else if (this.btnId == 10)
 			{
 				this.btnSelf.enabled = false;
-				Image videoImage2 = base.transform.Find("Image").GetComponent<Image>();
-				videoImage2.color = new Color(1f, 1f, 1f, 0.25f);
+				Image videoImage = base.transform.Find("Image").GetComponent<Image>();
+				videoImage.color = new Color(1f, 1f, 1f, 0.25f);
 				GlobalHelper.AdShowVideo(0);
 			}
 			else if (this.btnId == 0)

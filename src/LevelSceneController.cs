@@ -248,17 +248,17 @@ public class LevelSceneController : MonoBehaviour
             Vector3 mItemPos = new Vector3((i % 2 == 0) ? -180 : 180, 0);
             mItemPos.y = mPanelMaker.areaPanelHeight / 2 - 150 - Mathf.Floor(i / 2) * 350;
 
-            GameObject mWordBtn = Instantiate(worldPanelBtnPrefab, mItemPos, Quaternion.identity);
-            mWordBtn.transform.SetParent(mPanel.transform, false);
+            GameObject mWorldBtn = Instantiate(worldPanelBtnPrefab, mItemPos, Quaternion.identity);
+            mWorldBtn.transform.SetParent(mPanel.transform, false);
 
-            BtnManager mBtnM = mWordBtn.GetComponent<BtnManager>();
+            BtnManager mBtnM = mWorldBtn.GetComponent<BtnManager>();
 
             // Six colours repeat by position on the page, not by world id.
             Color mColor = worldBtnColors[i % 6];
 
-            Text mWorldIdText = mWordBtn.transform.Find("Text").GetComponent<Text>();
-            Text mWorldPriceText = mWordBtn.transform.Find("Unlock").GetComponent<Text>();
-            Image mWorldPassed = mWordBtn.transform.Find("Unlocked").GetComponent<Image>();
+            Text mWorldIdText = mWorldBtn.transform.Find("Text").GetComponent<Text>();
+            Text mWorldPriceText = mWorldBtn.transform.Find("Unlock").GetComponent<Text>();
+            Image mWorldPassed = mWorldBtn.transform.Find("Unlocked").GetComponent<Image>();
 
             mWorldIdText.color = mColor;
             mWorldPassed.color = mColor;
@@ -274,7 +274,7 @@ public class LevelSceneController : MonoBehaviour
 
             if (mArrayId == 1 && levelHelpIsUsed == 0)
             {
-                mWordBtn.GetComponent<Image>().DOFade(0.2f, 0.5f).SetLoops(-1);
+                mWorldBtn.GetComponent<Image>().DOFade(0.2f, 0.5f).SetLoops(-1);
             };
 
             // Unlocked worlds are selectable, only the next one shows a price, and the rest are
@@ -284,7 +284,7 @@ public class LevelSceneController : MonoBehaviour
                 mBtnM.btnSubId = mArrayId;
                 if (mArrayId == world)
                 {
-                    mWordBtn.GetComponent<Image>().color = new Color(0, 0, 0, 0.3f);
+                    mWorldBtn.GetComponent<Image>().color = new Color(0, 0, 0, 0.3f);
                 };
                 if(mArrayId == 0)
                 {
@@ -306,7 +306,7 @@ public class LevelSceneController : MonoBehaviour
             {
                 mBtnM.btnId = 0;
                 mBtnM.btnSelf.enabled = false;
-                mWordBtn.transform.Find("Locked").localScale = new Vector3(1f, 1f);
+                mWorldBtn.transform.Find("Locked").localScale = new Vector3(1f, 1f);
             }
 
         }

@@ -234,9 +234,9 @@ public class MainController : MonoBehaviour
 			GlobalHelper.AdHideBannerTry();
 
 		} else if (mPageId == 1) {
-			bool nameModeLvId = (PlayerController.world > 0);
+			bool levelMode = (PlayerController.world > 0);
 
-			if (!nameModeLvId) {
+			if (!levelMode) {
 				gameArcadeModePanel.SetActive (true);
 				gameLevelModePanel.SetActive (false);
 			} else {
@@ -263,7 +263,7 @@ public class MainController : MonoBehaviour
 			gameOverTapToStart.color = tmpColor;
 			gameOverTapToStart.DOFade (1, 1.5f).SetDelay(0.5f);
 
-			if (nameModeLvId) {
+			if (levelMode) {
 				gameOverSuccess.DOKill();
 				gameOverSuccess.color = tmpColor;
 				gameOverSuccess.DOFade (1, 1.5f);
@@ -395,15 +395,15 @@ public class MainController : MonoBehaviour
 			if (gameUnlockLevelBtn) {
 				gameUnlockLevelBtn.GetComponent<Image>().DOKill(true);
 
-				Image heplBtn1 = gameUnlockLevelBtn.GetComponent<Image>();
+				Image helpBtnImage = gameUnlockLevelBtn.GetComponent<Image>();
 
-				Color tmpColor = heplBtn1.color;
+				Color tmpColor = helpBtnImage.color;
 				tmpColor.a = 1;
-				heplBtn1.color = tmpColor;
+				helpBtnImage.color = tmpColor;
 
 				if (GamePrepareCheckLevelUsed() == 0) {
 					tmpColor.a = 0.2f;
-					heplBtn1.DOColor (tmpColor, 0.5f).SetLoops (-1);
+					helpBtnImage.DOColor (tmpColor, 0.5f).SetLoops (-1);
 				}
 			}
 		} else if (mPageId == 6) {
