@@ -1,4 +1,4 @@
-// The rules that the jobs rest on, where a fault would hide.
+// The rules that the features rest on, where a fault would hide.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;

@@ -1,4 +1,4 @@
-// One test a job of the design, played through the host as a player would.
+// One test a feature, played through the host as a player would.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests : Play
+public class FeatureTests : Play
 {
 	[Fact]
 	public void StartOpensIntroLinksAndKeepsOneBackground()
