@@ -54,7 +54,7 @@ public class GlobalGameHelper : MonoBehaviour
     /// SetCamera.
     /// </summary>
     public static float _uiWidth = 1024;
-    public static float _uiWidth2 = 1024 / 2;
+    public static float _uiWidth2 = _uiWidth / 2;
     public static float _uiScale = 1;
 
     /// <summary>
@@ -156,7 +156,7 @@ public class GlobalGameHelper : MonoBehaviour
         _uiHeight2 = _uiHeight / 2;
         // Multiplies a pixel distance into UI units, e.g. 1024 / 512 = 2 on a 512-pixel-wide
         // screen.
-        _uiScale = 1024 / _pixelWidth;
+        _uiScale = _uiWidth / _pixelWidth;
 	}
     /// <summary>
     /// Maps a block id to a group index 0-3 by finding ",id," in comma-wrapped lists; unlisted ids
