@@ -393,9 +393,8 @@ public class MainController : MonoBehaviour
 			GamePrepareShow (5);
 
 			if (gameUnlockLevelBtn) {
-				gameUnlockLevelBtn.GetComponent<Image>().DOKill(true);
-
 				Image helpBtnImage = gameUnlockLevelBtn.GetComponent<Image>();
+				helpBtnImage.DOKill(true);
 
 				Color tmpColor = helpBtnImage.color;
 				tmpColor.a = 1;
